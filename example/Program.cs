@@ -19,6 +19,7 @@ public static class Program
     {
         Scenes.Register();
         Host.Load("menu");
+        Host.Frame();
     }
 
     public static void Run(string line)
@@ -34,9 +35,8 @@ public static class Program
                     target.SendMessage(word[2], word.Length > 3 ? Arg(word[3]) : null);
                 else
                     Console.WriteLine("no object " + word[1]);
-                string level = Application.loadedLevelName;
                 Host.Frame();
-                if (level != Application.loadedLevelName)
+                if (Time.timeSinceLevelLoad == 0)
                     Host.Frame();
                 break;
             case "wait":
@@ -107,6 +107,9 @@ public static class Program
             said += " state " + toggle.StateName + " text \"" + toggle.Text + "\"";
         if (radio)
             said += radio.Value ? " on" : " off";
+        Renderer shown = g.GetComponent<Renderer>();
+        if (shown)
+            said += shown.enabled ? " shown" : " hidden";
         Console.WriteLine(said);
     }
 }
