@@ -767,8 +767,7 @@ public class EZGUIControler : MonoBehaviour
 
    /// <summary>
    /// A special bullet type uses up one charge each time a level ends. When the charges run out, it
-   /// falls back to type 0. Only type 1's count is saved here, but the selected type is always
-   /// saved.
+   /// falls back to type 0. The new count and the selected type are saved.
    /// </summary>
    public virtual void FreshBasicBullet ()
    {
@@ -791,6 +790,8 @@ public class EZGUIControler : MonoBehaviour
          {
             MenuControl.currentBBID = 0;
          }
+         tempToRe = ReCode.Encrypt(MenuControl.currentFireNum.ToString());
+         PlayerPrefs.SetString("hyzd",tempToRe);
          break;
       case 3:
          MenuControl.currentWaveNum--;
@@ -798,6 +799,8 @@ public class EZGUIControler : MonoBehaviour
          {
             MenuControl.currentBBID = 0;
          }
+         tempToRe = ReCode.Encrypt(MenuControl.currentWaveNum.ToString());
+         PlayerPrefs.SetString("bgzd",tempToRe);
          break;
       case 4:
          MenuControl.currentGreenNum--;
@@ -805,6 +808,8 @@ public class EZGUIControler : MonoBehaviour
          {
             MenuControl.currentBBID = 0;
          }
+         tempToRe = ReCode.Encrypt(MenuControl.currentGreenNum.ToString());
+         PlayerPrefs.SetString("lszd",tempToRe);
          break;
       case 5:
          MenuControl.currentSandanNum--;
@@ -812,6 +817,8 @@ public class EZGUIControler : MonoBehaviour
          {
             MenuControl.currentBBID = 0;
          }
+         tempToRe = ReCode.Encrypt(MenuControl.currentSandanNum.ToString());
+         PlayerPrefs.SetString("sdzd",tempToRe);
          break;
       default:
          break;

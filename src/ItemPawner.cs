@@ -42,8 +42,8 @@ public class ItemPawner : MonoBehaviour
 		{
 			setPawnPoint();
 			randomNum = UnityEngine.Random.value;
-			// Before 50 seconds above 0.6 picks bag 0 and at most 0.3 picks bag 2; the 0.3 to 0.6
-			// test is never reached as written, so bag 1 comes only from the duplicate shift.
+			// Before 50 seconds above 0.6 picks bag 0, 0.3 to 0.6 picks bag 1 and at most 0.3 picks
+			// bag 2.
 			if (!(Time.timeSinceLevelLoad >= 50f))
 			{
 				if (!(randomNum <= 0.6f))
@@ -77,7 +77,7 @@ public class ItemPawner : MonoBehaviour
 			}
 			else
 			{
-				// From 50 seconds on, values below 0.2 give bag 2, 0.2 up to 0.5 give bag 4, and
+				// From 50 seconds on, values below 0.2 give bag 3, 0.2 up to 0.5 give bag 4, and
 				// the rest give bag 5.
 				if (randomNum >= 0.2f)
 				{
@@ -92,7 +92,7 @@ public class ItemPawner : MonoBehaviour
 				}
 				else
 				{
-					bagID = 2;
+					bagID = 3;
 				}
 				if (MenuControl.currentBBID - 1 == bagID)
 				{
