@@ -9,6 +9,7 @@ public static class Program
     public static void Main()
     {
         Host.KeepPrefs("game.prefs");
+        UnityEngine.Random.seed = 1;
         Start();
         string line;
         while (!Host.quit && (line = Console.ReadLine()) != null)
