@@ -248,7 +248,7 @@ public class enemyControllerBoss : MonoBehaviour
                     borderHeadX = 0 + iconOffset;
                     borderHeadY = mainCamera.pixelHeight * 0.5f - mainCamera.pixelWidth * 0.5f * Krelative;
 				}
-				else
+				else if (enemySPosition.y >= 0 - headOffset && enemySPosition.y <= mainCamera.pixelHeight + headOffset)
 					headRender.enabled = false;
             }
 
