@@ -16,7 +16,7 @@ public class SpriteText : MonoBehaviour
 
 public class UIButton : MonoBehaviour, IUIObject
 {
-    public enum CONTROL_STATE { NORMAL, OVER, ACTIVE, DISABLED }
+    public enum CONTROL_STATE { NORMAL, DISABLED }
 
     public CONTROL_STATE controlState;
 

@@ -86,8 +86,6 @@ namespace UnityEngine
                 AddComponent(type);
         }
 
-        public GameObject() : this("New Game Object") { }
-
         public Transform transform { get { return (Transform)components[0]; } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
