@@ -151,6 +151,7 @@ public static partial class Scenes
         gui.Wave = Label("Wave", panel.transform, "WAVE").transform;
         gui.Clear = Label("Clear", panel.transform, "CLEAR").transform;
         gui.Clear.position = new Vector3(-10, 0, 0);
+        gui.missionPC = Obj("Mission", panel.transform).transform;
 
         Transform[] kinds = EnemyKinds(map, particle, headIcon, fireBall, leiBall);
         Transform[] points = new Transform[5];
