@@ -84,7 +84,6 @@ public static partial class Scenes
         select.dialogNoMoneyTr = Obj("NoMoney", null, new Vector3(0, 0, 2)).transform;
         select.dialogRateGameTr = Obj("RateGame", null, new Vector3(100, 0, 0)).transform;
         select.totalGoldTx = Label("Gold", select.shopTr, "");
-        select.bloodPrice = Label("BloodPrice", select.shopTr, "");
         select.heartIcon = new GameObject[5];
         for (int i = 0; i < 5; i++)
             select.heartIcon[i] = Obj("heart" + (i + 1), select.shopTr);
@@ -125,6 +124,7 @@ public static partial class Scenes
         }
         ShopControl shop = map.GetComponent<ShopControl>();
         shop.bloodItem = items[0];
+        select.bloodPrice = texts[0];
         shop.bloodText = new SpriteText[] { texts[0], texts[1] };
         shop.blueredItem = Slice(items, 1, 3);
         shop.blueredText = Slice(texts, 3, 9);
