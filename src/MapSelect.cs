@@ -1325,7 +1325,7 @@ public class MapSelect : MonoBehaviour
         string theGold = "$";
         if (goldNum >= 1000)
         {
-            theGold = "$" + (goldNum / 1000) + "," + (goldNum / 100 % 10) + (goldNum / 10 % 10) + (goldNum % 10);
+            theGold = switchGold(goldNum / 1000) + "," + (goldNum / 100 % 10) + (goldNum / 10 % 10) + (goldNum % 10);
         }
         else
         {

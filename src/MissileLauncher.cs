@@ -80,12 +80,15 @@ public class MissileLauncher:MonoBehaviour
 
 	public new void turnOnBullet(){
 		bulletIsOn = true;
+		if(fire==true)
+			flashLeftRender.enabled = flashRightRender.enabled = true;
 
 	}
 
 
 	public new void turnOffBullet(){
 		bulletIsOn= false;
+		flashLeftRender.enabled = flashRightRender.enabled = false;
 		
 	}
 

@@ -134,6 +134,7 @@ public class enemyController : MonoBehaviour
         {
             playerCol.addScore(1);
             playerCol.currentBlueNumber--;
+            Spawner.Destroy(headIconInstance);
             Destroy(gameObject);
         }
 
@@ -178,9 +179,9 @@ public class enemyController : MonoBehaviour
             
 			if (enemySPosition.x == mainCamera.pixelWidth / 2) // 垂直同侧
 			{
-                headRender.enabled = true;
-                if (enemySPosition.y > (mainCamera.pixelHeight / 2) + headOffset)
-					borderHeadY = mainCamera.pixelHeight / 2 - iconOffset;
+                headRender.enabled = enemySPosition.y > mainCamera.pixelHeight + headOffset || enemySPosition.y < 0 - headOffset;
+                if (enemySPosition.y > mainCamera.pixelHeight + headOffset)
+					borderHeadY = mainCamera.pixelHeight - iconOffset;
                 if (enemySPosition.y < 0 - headOffset)
 					borderHeadY = 0 + iconOffset;
                 borderHeadX = mainCamera.pixelWidth / 2;

@@ -142,6 +142,7 @@ public class enemyControllerBoss : MonoBehaviour
         if (_transform.position.x > 15 || _transform.position.x < -15 || _transform.position.z > 15 || _transform.position.z < -15)
         {
             playerCol.addScore(30);
+            Spawner.Destroy(headIconInstance);
             Destroy(gameObject);
         }
             
@@ -213,9 +214,9 @@ public class enemyControllerBoss : MonoBehaviour
             
 			if (enemySPosition.x == mainCamera.pixelWidth / 2) // 垂直同侧
 			{
-                headRender.enabled = true;
-                if (enemySPosition.y > (mainCamera.pixelHeight / 2) + headOffset)
-					borderHeadY = mainCamera.pixelHeight / 2 - iconOffset;
+                headRender.enabled = enemySPosition.y > mainCamera.pixelHeight + headOffset || enemySPosition.y < 0 - headOffset;
+                if (enemySPosition.y > mainCamera.pixelHeight + headOffset)
+					borderHeadY = mainCamera.pixelHeight - iconOffset;
                 if (enemySPosition.y < 0 - headOffset)
 					borderHeadY = 0 + iconOffset;
                 borderHeadX = mainCamera.pixelWidth / 2;

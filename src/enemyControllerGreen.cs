@@ -145,6 +145,7 @@ public class enemyControllerGreen : MonoBehaviour {
 		if(_transform.position.x>15 || _transform.position.x<-15 || _transform.position.z>15 || _transform.position.z<-15 )
 		{
 			Destroy(gameObject);
+			Spawner.Destroy(headIconInstance);
 			playerCol.addScore(5);
 		}
 		
@@ -191,10 +192,10 @@ public class enemyControllerGreen : MonoBehaviour {
 			// no finite value.
 			if(enemySPosition.x==mainCamera.pixelWidth/2)
 			{
-				headRender.enabled=true;
-				if(enemySPosition.y>mainCamera.pixelHeight/2+headOffset)
+				headRender.enabled=enemySPosition.y>mainCamera.pixelHeight+headOffset || enemySPosition.y<0-headOffset;
+				if(enemySPosition.y>mainCamera.pixelHeight+headOffset)
 				{
-					borderHeadY=mainCamera.pixelHeight/2-iconOffset;
+					borderHeadY=mainCamera.pixelHeight-iconOffset;
 				}
 				if(enemySPosition.y<0-headOffset)
 				{

@@ -163,6 +163,7 @@ public class enemyControllerLeibo : MonoBehaviour {
 		if(Mathf.Abs(_transform.position.x)>15 || Mathf.Abs(_transform.position.z)>15)
 		{
 			playerCol.addScore(50);
+			Spawner.Destroy(headIconInstance);
 			Destroy(gameObject);
 		}
 		
@@ -228,10 +229,10 @@ public class enemyControllerLeibo : MonoBehaviour {
 			Krelative=(enemySPosition.y-mainCamera.pixelHeight/2)/(enemySPosition.x-mainCamera.pixelWidth/2) ;
 			if(enemySPosition.x==mainCamera.pixelWidth/2)
 			{
-				headRender.enabled=true;
-				if(enemySPosition.y>mainCamera.pixelHeight/2+headOffset)
+				headRender.enabled=enemySPosition.y>mainCamera.pixelHeight+headOffset || enemySPosition.y<0-headOffset;
+				if(enemySPosition.y>mainCamera.pixelHeight+headOffset)
 				{
-					borderHeadY=mainCamera.pixelHeight/2-iconOffset;
+					borderHeadY=mainCamera.pixelHeight-iconOffset;
 				}
 				if(enemySPosition.y<0-headOffset)
 				{

@@ -203,6 +203,7 @@ public class enemyControllerYellow : MonoBehaviour {
 		if(_transform.position.x>12 || _transform.position.x<-12 || _transform.position.z>12 || _transform.position.z<-12  )
 		{
 				Destroy (this.gameObject);	  // 距离过远销毁
+				Spawner.Destroy(headIconInstance);
 				playerCol.addScore(5);
 		}
 
@@ -255,9 +256,9 @@ public class enemyControllerYellow : MonoBehaviour {
 				// 防止分母为0
 				
 					if(enemySPosition.x==mainCamera.pixelWidth/2) {    // 防止分母为0 不用 if(enemySPosition.x==0)
-						headRender.enabled=true;
-						if(enemySPosition.y>mainCamera.pixelHeight/2+headOffset)
-							borderHeadY=mainCamera.pixelHeight/2-iconOffset;
+						headRender.enabled=enemySPosition.y>mainCamera.pixelHeight+headOffset || enemySPosition.y<0-headOffset;
+						if(enemySPosition.y>mainCamera.pixelHeight+headOffset)
+							borderHeadY=mainCamera.pixelHeight-iconOffset;
 						if(enemySPosition.y<0-headOffset)
 							borderHeadY=0+iconOffset;
 						borderHeadX=mainCamera.pixelWidth/2;
