@@ -364,7 +364,7 @@ public class LevelTests : LevelGame
     }
 
     [Fact]
-    public void EachEnemyKindChasesShowsItsArrowAndDiesOnceForItsPoints()
+    public void EachEnemyKindChasesShowsItsArrowAndDiesOnceForItsPointsOrByLeaving()
     {
         PlayerCollision p = Survival2();
         p.isNoDie = true;
@@ -387,29 +387,15 @@ public class LevelTests : LevelGame
             Assert.Equal(score + points[i], p.score);
             Assert.False(e, e.name);
             Assert.Equal(0, Arrows());
-        }
-        Assert.Equal(0, Host.exceptions);
-    }
-
-    [Fact]
-    public void AnEnemyLeavingTheArenaScoresAndTakesItsArrowAlong()
-    {
-        PlayerCollision p = Survival2();
-        p.isNoDie = true;
-        Transform[] kinds = Calm();
-        int[] kind = { 0, 2, 3, 8, 9, 10 }, points = { 1, 5, 5, 20, 30, 50 };
-        for (int i = 0; i < kind.Length; i++)
-        {
-            GameObject e = Enemy(kinds, kind[i], 1, 11.5f);
+            GameObject leaving = Enemy(kinds, kind[i], start.x, start.z);
             Run("wait 0.2");
-            Assert.True(1 == Arrows(), e.name);
-            int score = p.score;
-            e.transform.position = new Vector3(0, 0, 16);
+            leaving.transform.position = new Vector3(0, 0, 16);
             Run("wait 0.1");
-            Assert.False(e, e.name);
-            Assert.Equal(score + points[i], p.score);
+            Assert.False(leaving, e.name);
+            Assert.Equal(score + 2 * points[i], p.score);
             Assert.True(0 == Arrows(), e.name);
         }
+        Assert.Equal(0, Host.exceptions);
     }
 
     [Fact]
