@@ -39,7 +39,7 @@ public class MenuControl: MonoBehaviour
 	public static int isPPYinitFirst=0;
 	SecurityCode Decode;
 
-	public new void Start(){
+	public void Start(){
 		
 		Decode= new SecurityCode();
 		// Static fields outlive this component, so once isInitial is set a reloaded menu keeps the
@@ -137,7 +137,7 @@ public class MenuControl: MonoBehaviour
 	
 	
 
-	public new void Update()
+	public void Update()
 	{
 		// The 0.7 s guard ignores an Escape still held from the previous scene. Quitting needs no
 		// tutorial open and 0.8 s since BackTu, so the press that closes a tutorial can't also
@@ -152,20 +152,20 @@ public class MenuControl: MonoBehaviour
 	}
 	
 	
-	public new void ClickCircle(){
+	public void ClickCircle(){
 
 		// Static so the map scene can read the chosen mode after the load.
 		isAdventure=true;
 		Application.LoadLevel("map");
 	}
 	
-	public new void ClickSurvival(){
+	public void ClickSurvival(){
 
 		isAdventure=false;
 		Application.LoadLevel("map");
 	}
 	
-	public new void ClickShop(){
+	public void ClickShop(){
 
 		isShop=true;
 		adControl.hideAd();
@@ -174,7 +174,7 @@ public class MenuControl: MonoBehaviour
 	
 	
 	
-	public new void DeleteData(){
+	public void DeleteData(){
 		PlayerPrefs.DeleteAll ();
 		
 	}
@@ -183,7 +183,7 @@ public class MenuControl: MonoBehaviour
 	/// <summary>
 	/// Moving the panel to y 1.65 brings it into view; BackTu hides both by moving them to y 10.
 	/// </summary>
-	public new void ShowTu1(){
+	public void ShowTu1(){
 		float low=1.65f;
 		Vector3 temp=tu1.position;
 		temp.y= low;
@@ -191,7 +191,7 @@ public class MenuControl: MonoBehaviour
 		isInTur=true;
 	}
 
-	public new void ShowTu2(){
+	public void ShowTu2(){
 		float low=1.8f;
 		Vector3 temp=tu2.position;
 		temp.y= low;
@@ -199,7 +199,7 @@ public class MenuControl: MonoBehaviour
 		isInTur=true;
 	}
 
-	public new void BackTu(){
+	public void BackTu(){
 		int junk=10;
 		float low=(float)junk;
 		Vector3 temp=tu2.position;
@@ -214,13 +214,13 @@ public class MenuControl: MonoBehaviour
 	}
 
 	
-	public new void More(){
+	public void More(){
 		Application.OpenURL("market://search?q=pub:JalteFen");
 		
 		Debug.Log("Application.OpenURL");
 	}
 
-	public new void Openopen(){
+	public void Openopen(){
 
 
 		if(Application.internetReachability!=NetworkReachability.NotReachable){

@@ -24,7 +24,7 @@ public class MissileLauncher:MonoBehaviour
 	MeshRenderer flashLeftRender;
 	MeshRenderer flashRightRender;
 
-	public new void Start ()
+	public void Start ()
 	{
 
 		flashLeftRender = (MeshRenderer)GameObject.Find("L_muzzleFlash").GetComponent(typeof(MeshRenderer));
@@ -34,7 +34,7 @@ public class MissileLauncher:MonoBehaviour
 	
 	}
 	
-	public new void Update ()
+	public void Update ()
 	{
 		// Shots come at most once per fireRate seconds, e.g. 0.2 gives 5 shots a second, and never
 		// while bullets are off.
@@ -52,7 +52,7 @@ public class MissileLauncher:MonoBehaviour
 
 	}
 	
-	public new void StartFire()
+	public void StartFire()
 	{
 		fire = true;
 		// Show/Enable Flash
@@ -63,7 +63,7 @@ public class MissileLauncher:MonoBehaviour
 
 	}
 	
-	public new void StopFire()
+	public void StopFire()
 	{
 		fire = false;
 		// Hide/Disable Flash
@@ -72,13 +72,13 @@ public class MissileLauncher:MonoBehaviour
 
 	}
 
-	public new void changeWeapon(int i){
+	public void changeWeapon(int i){
 
 			// No bounds check; i must index into projectile or the next shot throws.
 			weaponID=i;
 	}
 
-	public new void turnOnBullet(){
+	public void turnOnBullet(){
 		bulletIsOn = true;
 		if(fire==true)
 			flashLeftRender.enabled = flashRightRender.enabled = true;
@@ -86,7 +86,7 @@ public class MissileLauncher:MonoBehaviour
 	}
 
 
-	public new void turnOffBullet(){
+	public void turnOffBullet(){
 		bulletIsOn= false;
 		flashLeftRender.enabled = flashRightRender.enabled = false;
 		

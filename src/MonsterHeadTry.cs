@@ -15,7 +15,7 @@ public class MonsterHeadTry: MonoBehaviour
 	float guiScreenX;
 	float guiScreenY;
 	
-	public new void Start ()
+	public void Start ()
 	{
 
 		// Screen point (0,0) is the bottom-left corner, placed 10 units beyond the near plane.
@@ -27,7 +27,7 @@ public class MonsterHeadTry: MonoBehaviour
 
 	}
 	
-	public new void Update ()
+	public void Update ()
 	{
 
 		// X moves twice as fast as Y, so the head drifts diagonally up-right on screen, e.g. 20

@@ -4,24 +4,24 @@ using UnityEngine;
 public class OpenFeintController: MonoBehaviour
 {
 
-	public new void Start(){
+	public void Start(){
 
 	}
 
-	public new void Init(){	
+	public void Init(){	
 
 	}
 	
-	public static new void ViewDashboard (){
+	public static void ViewDashboard (){
 	}
 
-	public static new void ReportAchive (int achiveID,string obj,string callback){
+	public static void ReportAchive (int achiveID,string obj,string callback){
 		PPY.UnlockAchievement(achiveID,obj,callback);
 	}
 
 
 
-	public static new void ReportScore (int leaderboard,int score){
+	public static void ReportScore (int leaderboard,int score){
 		// Leaderboard numbers other than 1 to 3 are ignored.
 		if(leaderboard==1){
 			PPY.SetScore(score,"scene1");

@@ -11,7 +11,7 @@ public class PPYSocial:MonoBehaviour
 	string reMessage;
 	
 	
-	public new void ClickShare(){
+	public void ClickShare(){
 			float tempNum=Random.value;
 			// Roughly 30% message 1, 30% message 2, 40% message 3.
 			if(tempNum<=0.3f){

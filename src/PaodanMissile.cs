@@ -13,7 +13,7 @@ public class PaodanMissile: MonoBehaviour
 	BoxCollider _boxcollider;
 
 	// Explode on collision
-	public new void OnCollisionEnter (Collision collision)
+	public void OnCollisionEnter (Collision collision)
 	{
 		// Only the first contact point places and orients the explosion, with its up axis along
 		// the surface normal.
@@ -23,7 +23,7 @@ public class PaodanMissile: MonoBehaviour
 		Transform clone = (Transform)Object.Instantiate(explosion, contact.point, rot);
 	}
 
-	public new void OnEnable ()
+	public void OnEnable ()
 	{
 		tr = transform;
 		_boxcollider=(BoxCollider)this.gameObject.GetComponent(typeof(BoxCollider));
@@ -32,7 +32,7 @@ public class PaodanMissile: MonoBehaviour
 		spawnTime = Time.timeSinceLevelLoad;
 	}
 
-	public new void Update ()
+	public void Update ()
 	{
 		tr.position += tr.forward * speed * Time.deltaTime;
 		
