@@ -707,8 +707,7 @@ public class EZGUIControler : MonoBehaviour
       {
          rankLevel /= 10;
       }
-      i = rankLevel%10;
-      return i;
+      return rankLevel%10;
    }
 
    /// <summary>
@@ -719,9 +718,8 @@ public class EZGUIControler : MonoBehaviour
    public virtual int ChangeRankState (int rankLevel, int whichRank, int stateNum)
    {
       int originState = CallRankState(rankLevel,whichRank);
-      int i;
-      int changeNum = i = 1;
-      for (; i<whichRank; i++)
+      int changeNum = 1;
+      for (int i=1; i<whichRank; i++)
       {
          changeNum *= 10;
       }

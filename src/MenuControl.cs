@@ -88,8 +88,7 @@ public class MenuControl: MonoBehaviour
 		// overwrites it with "1".
 		if(tempStr=="N/A"){
 			tempStr="0";
-			string jiaMSting=Decode.Encrypt("0");
-			PlayerPrefs.SetString("mgc",jiaMSting);
+			PlayerPrefs.SetString("mgc",Decode.Encrypt("0"));
 		}
 		isPPYinitFirst=int.Parse(tempStr);
 
@@ -200,8 +199,7 @@ public class MenuControl: MonoBehaviour
 	}
 
 	public void BackTu(){
-		int junk=10;
-		float low=(float)junk;
+		float low=10;
 		Vector3 temp=tu2.position;
 		temp.y= low;
 		tu2.position = temp;

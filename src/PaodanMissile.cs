@@ -20,7 +20,7 @@ public class PaodanMissile: MonoBehaviour
 		Spawner.Destroy( this.gameObject );
 		ContactPoint contact = collision.contacts[0];
 		Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
-		Transform clone = (Transform)Object.Instantiate(explosion, contact.point, rot);
+		Object.Instantiate(explosion, contact.point, rot);
 	}
 
 	public void OnEnable ()
@@ -40,7 +40,7 @@ public class PaodanMissile: MonoBehaviour
 		if (Time.timeSinceLevelLoad > spawnTime + lifeTime) {
 			Spawner.Destroy( this.gameObject );
 			//Create explosion
-			Transform clone = (Transform)Object.Instantiate(explosion, tr.position, tr.rotation);
+			Object.Instantiate(explosion, tr.position, tr.rotation);
 		}
 
 	}

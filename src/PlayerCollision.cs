@@ -168,7 +168,7 @@ public class PlayerCollision : MonoBehaviour
             }
 
 			//Deal with objects and hitparticle
-			Transform smokeClone = (Transform)Instantiate (hitParticlePlayer, transform.position + new Vector3 (0, -0.4f, 0), transform.rotation);
+			Instantiate (hitParticlePlayer, transform.position + new Vector3 (0, -0.4f, 0), transform.rotation);
 			AudioSource.PlayClipAtPoint (hurtSound,transform.position,0.6f);
 		}
 	}
@@ -247,7 +247,7 @@ public class PlayerCollision : MonoBehaviour
 			// Death effects must run once, not every frame that life stays at 0.
 			if (isBiaoxue) {
 				isBiaoxue=false;
-				Transform smokeClone = (Transform)Instantiate (dieParticlePlayer, transform.position + new Vector3 (0, -0.4f, 0), transform.rotation);
+				Instantiate (dieParticlePlayer, transform.position + new Vector3 (0, -0.4f, 0), transform.rotation);
 				AudioSource.PlayClipAtPoint (dieSound,transform.position,0.8f);
                 animationCon.playDieAnimation();
                 ControlPlayer.DisableButton();

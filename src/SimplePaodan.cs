@@ -18,7 +18,7 @@ public class SimplePaodan : MonoBehaviour
 		ContactPoint contact = collision.contacts[0];
 		// Turns the explosion's up axis to the surface normal at the first contact.
 		Quaternion rot = Quaternion.FromToRotation(Vector3.up,contact.normal);
-		Transform objClone = (Transform)Instantiate(explosion,contact.point,rot);
+		Instantiate(explosion,contact.point,rot);
 	}
 	
 	public void OnEnable()
@@ -34,7 +34,7 @@ public class SimplePaodan : MonoBehaviour
         // A shell that hits nothing explodes where it is after lifeTime.
         if (Time.timeSinceLevelLoad > spawnTime + lifeTime)
 		{
-			Transform obj = (Transform)Instantiate(explosion,tr.position,tr.rotation);
+			Instantiate(explosion,tr.position,tr.rotation);
 			Spawner.Destroy(this.gameObject);
 		}
 	}

@@ -117,7 +117,7 @@ public class enemyController : MonoBehaviour
             playerCol.currentBlueNumber--;
             enemyIsDie = true;
             Spawner.Destroy(headIconInstance);
-            Transform dieParticle = (Transform)Instantiate(dieParticleBlue, _transform.position + new Vector3(0, 1, 0), _transform.rotation);
+            Instantiate(dieParticleBlue, _transform.position + new Vector3(0, 1, 0), _transform.rotation);
         }
 
         if (enemyIsDie == false)

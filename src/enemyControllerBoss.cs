@@ -135,7 +135,7 @@ public class enemyControllerBoss : MonoBehaviour
             playerCol.addScore(30);
             enemyIsDie = true;
             Spawner.Destroy(headIconInstance);
-            Transform dieParticle = (Transform)Instantiate(dieParticleBlue, transform.position + new Vector3(0, 1, 0), transform.rotation);
+            Instantiate(dieParticleBlue, transform.position + new Vector3(0, 1, 0), transform.rotation);
         }
             
         // Leaving the 15-unit square awards the same 30 points as a kill.

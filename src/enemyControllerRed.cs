@@ -162,7 +162,7 @@ public class enemyControllerRed : MonoBehaviour {
 			playerCol.addScore(20);  
 			enemyIsDie = true;
 			Spawner.Destroy(headIconInstance); 
-			Transform p = (Transform) Instantiate(dieParticleBlue, transform.position + new Vector3(0, 1, 0), transform.rotation);
+			Instantiate(dieParticleBlue, transform.position + new Vector3(0, 1, 0), transform.rotation);
 		}
 		
 		// 超出场景后消失（防止不必要的运算）

@@ -107,7 +107,7 @@ public class enemyControllerYellow : MonoBehaviour {
 	
 	public void bombHit()
 	{		
-		Transform p = (Transform) Instantiate(dieParticleYellow, _transform.position + new Vector3(0, 1, 1), Quaternion.identity);		
+		Instantiate(dieParticleYellow, _transform.position + new Vector3(0, 1, 1), Quaternion.identity);		
 		// The layer mask is inverted, so ignoreLayers lists the layers the explosion skips.
 		Collider [] hitColliders = Physics.OverlapSphere(_transform.position, bombHitRidus, ~ignoreLayers.value);    
 		PlayerCollision pTemp;
