@@ -13,9 +13,8 @@ public class Explosion : MonoBehaviour
 	
 	public virtual void OnEnable()
 	{
-		tr = base.transform;
+		tr = transform;
 		isBomb = true;
-		return;
 	}
 	
 	public virtual void Update()
@@ -26,7 +25,7 @@ public class Explosion : MonoBehaviour
 		{
 			// The mask is inverted so ignoreLayers lists layers to skip; with no layers set, every
 			// layer is hit.
-			Collider[] array = Physics.OverlapSphere(tr.position, radius, ~ignoreLayers.value);
+			Collider[] colliders = Physics.OverlapSphere(tr.position, radius, ~ignoreLayers.value);
 			enemyControllerYellow yellow;
 			enemyController controller;
 			enemyControllerGreen green;
@@ -35,53 +34,51 @@ public class Explosion : MonoBehaviour
 			enemyControllerLeibo leibo;
 			TowerLauncher tower;
 			int count = 0;
-			Collider[] array2 = array;
-			int num = array2.Length;
-			while (count < num)
+			while (count < colliders.Length)
 			{
 				Debug.Log(".paodanHarm();");
 				// Targets are matched by tag and then by exact object name, including the
 				// "(Clone)" suffix Unity adds to instantiated copies; a renamed prefab gets no
 				// damage.
-				if (array2[count].gameObject.tag == "enemys")
+				if (colliders[count].gameObject.tag == "enemys")
 				{
 					// A collider whose object has the matching name but lacks the expected
 					// controller component throws here.
-					if (array2[count].gameObject.name == "yellowEnemy" || array2[count].gameObject.name == "yellowEnemy(Clone)")
+					if (colliders[count].gameObject.name == "yellowEnemy" || colliders[count].gameObject.name == "yellowEnemy(Clone)")
 					{
-						yellow = (enemyControllerYellow)array2[count].gameObject.GetComponent(typeof(enemyControllerYellow));
+						yellow = (enemyControllerYellow)colliders[count].gameObject.GetComponent(typeof(enemyControllerYellow));
 						yellow.paodanHarm();
 					}
-					else if (array2[count].gameObject.name == "blueEnemy(2)" || array2[count].gameObject.name == "blueEnemy(2)(Clone)" || array2[count].gameObject.name == "blueEnemy(3)" || array2[count].gameObject.name == "blueEnemy(3)(Clone)" || array2[count].gameObject.name == "blueEnemy(4)" || array2[count].gameObject.name == "blueEnemy(4)(Clone)")
+					else if (colliders[count].gameObject.name == "blueEnemy(2)" || colliders[count].gameObject.name == "blueEnemy(2)(Clone)" || colliders[count].gameObject.name == "blueEnemy(3)" || colliders[count].gameObject.name == "blueEnemy(3)(Clone)" || colliders[count].gameObject.name == "blueEnemy(4)" || colliders[count].gameObject.name == "blueEnemy(4)(Clone)")
 					{
-						controller = (enemyController)array2[count].gameObject.GetComponent(typeof(enemyController));
+						controller = (enemyController)colliders[count].gameObject.GetComponent(typeof(enemyController));
 						controller.paodanHarm();
 					}
-					else if (array2[count].gameObject.name == "purpleEnemy" || array2[count].gameObject.name == "purpleEnemy(Clone)")
+					else if (colliders[count].gameObject.name == "purpleEnemy" || colliders[count].gameObject.name == "purpleEnemy(Clone)")
 					{
-						green = (enemyControllerGreen)array2[count].gameObject.GetComponent(typeof(enemyControllerGreen));
+						green = (enemyControllerGreen)colliders[count].gameObject.GetComponent(typeof(enemyControllerGreen));
 						green.paodanHarm();
 					}
-					else if (array2[count].gameObject.name == "redEnemy" || array2[count].gameObject.name == "redEnemy(Clone)")
+					else if (colliders[count].gameObject.name == "redEnemy" || colliders[count].gameObject.name == "redEnemy(Clone)")
 					{
-						red = (enemyControllerRed)array2[count].gameObject.GetComponent(typeof(enemyControllerRed));
+						red = (enemyControllerRed)colliders[count].gameObject.GetComponent(typeof(enemyControllerRed));
 						red.paodanHarm();
 					}
-					else if (array2[count].gameObject.name == "jianEnemy" || array2[count].gameObject.name == "jianEnemy(Clone)")
+					else if (colliders[count].gameObject.name == "jianEnemy" || colliders[count].gameObject.name == "jianEnemy(Clone)")
 					{
-						boss = (enemyControllerBoss)array2[count].gameObject.GetComponent(typeof(enemyControllerBoss));
+						boss = (enemyControllerBoss)colliders[count].gameObject.GetComponent(typeof(enemyControllerBoss));
 						boss.paodanHarm();
 					}
-					else if (array2[count].gameObject.name == "leiboEnemy" || array2[count].gameObject.name == "leiboEnemy(Clone)")
+					else if (colliders[count].gameObject.name == "leiboEnemy" || colliders[count].gameObject.name == "leiboEnemy(Clone)")
 					{
-						leibo = (enemyControllerLeibo)array2[count].gameObject.GetComponent(typeof(enemyControllerLeibo));
+						leibo = (enemyControllerLeibo)colliders[count].gameObject.GetComponent(typeof(enemyControllerLeibo));
 						leibo.paodanHarm();
 					}
-					else if (array2[count].gameObject.name == "Towers" || array2[count].gameObject.name == "Towers2" || array2[count].gameObject.name == "Towers3")
+					else if (colliders[count].gameObject.name == "Towers" || colliders[count].gameObject.name == "Towers2" || colliders[count].gameObject.name == "Towers3")
 					{
 						// Towers carry the "enemys" tag too, so the blast harms them through the
 						// same branch.
-						tower = (TowerLauncher)array2[count].gameObject.GetComponent(typeof(TowerLauncher));
+						tower = (TowerLauncher)colliders[count].gameObject.GetComponent(typeof(TowerLauncher));
 						tower.paodanHarm();
 					}
 				}
@@ -90,8 +87,7 @@ public class Explosion : MonoBehaviour
 			isBomb = false;
 			// Clearing isBomb first keeps the 0.3 second delay before destruction from repeating
 			// damage.
-			Destroy(base.gameObject, 0.3f);
+			Destroy(gameObject, 0.3f);
 		}
-		return;
 	}
 }

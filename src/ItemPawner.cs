@@ -27,7 +27,6 @@ public class ItemPawner : MonoBehaviour
 		playerCol = (PlayerCollision)GameObject.FindWithTag("Player").GetComponent(typeof(PlayerCollision));
 		playerTransform = (Transform)playerCol.GetComponent(typeof(Transform));
 		pawnPoint = new Vector3(2.5f, 4f, 1.2f);
-		return;
 	}
 	
 	public virtual void Update()
@@ -38,21 +37,21 @@ public class ItemPawner : MonoBehaviour
 		}
 		// Each timer fires once when passed, then moves ahead by its interval: weapon bags every
 		// 56 seconds from 43, life bags every 49 from 45, tanks every 213 from 87.
-		if (!(Time.timeSinceLevelLoad <= easyBulletTime))
+		if (Time.timeSinceLevelLoad > easyBulletTime)
 		{
 			setPawnPoint();
 			randomNum = UnityEngine.Random.value;
 			// Before 50 seconds above 0.6 picks bag 0, 0.3 to 0.6 picks bag 1 and at most 0.3 picks
 			// bag 2.
-			if (!(Time.timeSinceLevelLoad >= 50f))
+			if (Time.timeSinceLevelLoad < 50f)
 			{
-				if (!(randomNum <= 0.6f))
+				if (randomNum > 0.6f)
 				{
 					bagID = 0;
 				}
 				else
 				{
-					if (!(randomNum > 0.6f) && !(randomNum <= 0.3f))
+					if (randomNum <= 0.6f && randomNum > 0.3f)
 					{
 						bagID = 1;
 					}
@@ -81,7 +80,7 @@ public class ItemPawner : MonoBehaviour
 				// the rest give bag 5.
 				if (randomNum >= 0.2f)
 				{
-					if (!(randomNum < 0.2f) && !(randomNum >= 0.5f))
+					if (randomNum >= 0.2f && randomNum < 0.5f)
 					{
 						bagID = 4;
 					}
@@ -109,7 +108,7 @@ public class ItemPawner : MonoBehaviour
 			Instantiate(itemBag[bagID], pawnPoint + new Vector3(0.5f, 0.5f, 0.5f), itemBag[bagID].rotation);
 			easyBulletTime += 56f;
 		}
-		if (!(Time.timeSinceLevelLoad <= lifeBagTime))
+		if (Time.timeSinceLevelLoad > lifeBagTime)
 		{
 			setPawnPoint();
 			bagID = 7;
@@ -168,6 +167,5 @@ public class ItemPawner : MonoBehaviour
 				pawnPoint.z = playerTransform.position.z + UnityEngine.Random.Range(1f, 1.5f);
 			}
 		}
-		return;
 	}
 }
