@@ -73,15 +73,15 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 		GUIControler = (EZGUIControler)UnityEngine.GameObject.Find("/PanelController/EZguiController").GetComponent(typeof(EZGUIControler));
 		// Each entry holds three spawn intervals in seconds, followed by three score thresholds,
 		// used by ChangePawnRate.
-		pawnFactorA = new float[] { 3f, 2f, 1f, (float)5, (float)25, (float)45 };
-		pawnFactorB = new float[] { 2f, 1.5f, 0.8f, (float)10, (float)30, (float)50 };
-		pawnFactorC = new float[] { 1.8f, 1.2f, 0.7f, (float)10, (float)50, (float)80 };
-		pawnFactorD = new float[] { 2f, 1f, 0.6f, (float)15, (float)50, (float)90 };
-		pawnFactorE = new float[] { 1.8f, 1f, 0.7f, (float)20, (float)60, (float)90 };
-		pawnFactorF = new float[] { 1.5f, 0.8f, 0.5f, (float)20, (float)80, (float)110 };
-		pawnFactorG = new float[] { 2f, 1f, 0.6f, (float)30, (float)80, (float)160 };
-		pawnFactorH = new float[] { 1.5f, 0.9f, 0.5f, (float)30, (float)120, (float)200 };
-		pawnFactorI = new float[] { 1f, 0.6f, 0.4f, (float)50, (float)140, (float)300 };
+		pawnFactorA = new float[] { 3f, 2f, 1f, 5f, 25f, 45f };
+		pawnFactorB = new float[] { 2f, 1.5f, 0.8f, 10f, 30f, 50f };
+		pawnFactorC = new float[] { 1.8f, 1.2f, 0.7f, 10f, 50f, 80f };
+		pawnFactorD = new float[] { 2f, 1f, 0.6f, 15f, 50f, 90f };
+		pawnFactorE = new float[] { 1.8f, 1f, 0.7f, 20f, 60f, 90f };
+		pawnFactorF = new float[] { 1.5f, 0.8f, 0.5f, 20f, 80f, 110f };
+		pawnFactorG = new float[] { 2f, 1f, 0.6f, 30f, 80f, 160f };
+		pawnFactorH = new float[] { 1.5f, 0.9f, 0.5f, 30f, 120f, 200f };
+		pawnFactorI = new float[] { 1f, 0.6f, 0.4f, 50f, 140f, 300f };
 		// Each entry holds nine weights, one per enemyKind index. In this code enemyKind must have
 		// at least nine entries.
 		proA = new float[] { 0.8f, 0f, 0f, 0.2f, 0f, 0f, 0f, 0f, 0f };
@@ -96,12 +96,11 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 		proX = new float[] { 0.1f, 0.1f, 0.1f, 0.1f, 0.1f, 0.15f, 0.15f, 0.1f, 0.1f };
 		proO = new float[] { 1f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f };
 		pawnRateThree = new float[] { 1.5f, 1f, 0.6f };
-		bestRankTime = new float[] { (float)75, (float)70, (float)88, (float)90, (float)85, (float)95, (float)89, (float)85, (float)100 };
-		GUIControler.thisBestTime = bestRankTime[checked(MapSelect.currentRank - 1)];
+		bestRankTime = new float[] { 75f, 70f, 88f, 90f, 85f, 95f, 89f, 85f, 100f };
+		GUIControler.thisBestTime = bestRankTime[MapSelect.currentRank - 1];
 		rankBasicGold = new int[] { 50, 80, 100, 150, 180, 250, 350, 400, 600 };
-		GUIControler.thisBasicGold = rankBasicGold[checked(MapSelect.currentRank - 1)];
-		int a = MapSelect.currentRank;
-		switch (a)
+		GUIControler.thisBasicGold = rankBasicGold[MapSelect.currentRank - 1];
+		switch (MapSelect.currentRank)
 		{
 			case 1:
 				pro = proA;
@@ -151,9 +150,9 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 		if (playerCol.totalScore >= waveScore)
 		{
 			UnityEngine.Debug.Log("waveScore  " + waveScore);
-			GUIControler.thisWave = checked(GUIControler.thisWave + 1);
-			waveScore = checked(waveScore + waveScoreDif);
-			waveScoreDif = checked(waveScoreDif + difFactor);
+			GUIControler.thisWave = GUIControler.thisWave + 1;
+			waveScore = waveScore + waveScoreDif;
+			waveScoreDif = waveScoreDif + difFactor;
 			// pawnRate follows the three entries of pawnRateThree in turn. Each used entry shrinks
 			// by rateDown until it is no more than 0.2, so every cycle of three waves spawns
 			// faster.
@@ -163,7 +162,7 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 			{
 				pawnRateThree[rateNum] = pawnRateThree[rateNum] - rateDown;
 			}
-			rateNum = checked(rateNum + 1);
+			rateNum = rateNum + 1;
 			// The first wave of a cycle only raises an alert and pauses after 90 seconds into the
 			// level. The second always does, and the third resets the cycle with a huge-wave
 			// alert.
@@ -186,44 +185,43 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 				coolTimeStart = UnityEngine.Time.timeSinceLevelLoad + 5f;
 				StartCoroutine(SetHugeWave());
 			}
-			int a = proNum;
-			switch (a)
+			switch (proNum)
 			{
 				case 1:
 					pro = proA;
-					proNum = checked(proNum + 1);
+					proNum = proNum + 1;
 					break;
 				case 2:
 					pro = proE;
-					proNum = checked(proNum + 1);
+					proNum = proNum + 1;
 					break;
 				case 3:
 					pro = proF;
-					proNum = checked(proNum + 1);
+					proNum = proNum + 1;
 					break;
 				case 4:
 					pro = proG;
-					proNum = checked(proNum + 1);
+					proNum = proNum + 1;
 					break;
 				case 5:
 					pro = proH;
-					proNum = checked(proNum + 1);
+					proNum = proNum + 1;
 					break;
 				case 6:
 					pro = proI;
-					proNum = checked(proNum + 1);
+					proNum = proNum + 1;
 					break;
 				// After the sixth step proNum loops through 7, 8 and 9, then back to 7. Each time
 				// step 7 comes round, it turns towers on and adds 70 to totalScore.
 				case 7:
 					pro = proG;
-					proNum = checked(proNum + 1);
+					proNum = proNum + 1;
 					towerLau.setTowerActive(75, 50f);
-					playerCol.totalScore = checked(playerCol.totalScore + 70);
+					playerCol.totalScore = playerCol.totalScore + 70;
 					break;
 				case 8:
 					pro = proH;
-					proNum = checked(proNum + 1);
+					proNum = proNum + 1;
 					break;
 				case 9:
 					pro = proX;
@@ -252,7 +250,7 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 	{
 		if (UnityEngine.Time.timeSinceLevelLoad > nextPawnTime && playerCol.currentBlueNumber < maxBlueEnemy)
 		{
-			ChoicePwanPoint();
+			ChoicePawnPoint();
 			if (MenuControl.isAdventure)
 			{
 				if (!isCoolDown)
@@ -289,19 +287,19 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 	/// Picks one of the first five spawn points, never the same one twice in a row. pawnPoint must
 	/// hold at least five entries. Range(0, 5f) can return 5, and % 5 maps that back to 0.
 	/// </summary>
-	public virtual void ChoicePwanPoint()
+	public virtual void ChoicePawnPoint()
 	{
-		int a = default(int);
+		int pointIndex;
 		while (true)
 		{
-			a = UnityEngine.Mathf.FloorToInt(UnityEngine.Random.Range((float)0, 5f)) % 5;
-			if (lastPawnNumber != a)
+			pointIndex = UnityEngine.Mathf.FloorToInt(UnityEngine.Random.Range(0f, 5f)) % 5;
+			if (lastPawnNumber != pointIndex)
 			{
 				break;
 			}
 		}
-		lastPawnNumber = a;
-		currentPawnPoint = pawnPoint[a];
+		lastPawnNumber = pointIndex;
+		currentPawnPoint = pawnPoint[pointIndex];
 	}
 
 	/// <summary>
@@ -348,7 +346,7 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 					{
 						towerLau.setTowerActive(100, 1000f);
 						isTowerActive = true;
-						playerCol.totalScore = checked(playerCol.totalScore + 70);
+						playerCol.totalScore = playerCol.totalScore + 70;
 					}
 					UnityEngine.Debug.Log(playerCol.totalScore);
 					// isShowDebug toggles between bands. Here it also makes sure the final-wave
@@ -379,23 +377,20 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 
 	public virtual System.Collections.IEnumerator SetFinalWave()
 	{
-		yield return (object)new UnityEngine.WaitForSeconds((float)8);
+		yield return new UnityEngine.WaitForSeconds(8f);
 		GUIControler.isFinalActive = true;
-		yield break;
 	}
 
 	public virtual System.Collections.IEnumerator SetWave()
 	{
-		yield return (object)new UnityEngine.WaitForSeconds((float)7);
+		yield return new UnityEngine.WaitForSeconds(7f);
 		GUIControler.isWaveActive = true;
-		yield break;
 	}
 
 	public virtual System.Collections.IEnumerator SetHugeWave()
 	{
-		yield return (object)new UnityEngine.WaitForSeconds((float)7);
+		yield return new UnityEngine.WaitForSeconds(7f);
 		GUIControler.isHugeActive = true;
-		yield break;
 	}
 
 	/// <summary>
@@ -407,7 +402,7 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 	{
 		// Rounds down to hundredths, so rNum is one of 0.00 to 0.99. The first test is <=, so a
 		// roll of 0.00 always gives kind 0, even when pro[0] is 0.
-		rNum = 0.01f * UnityEngine.Mathf.FloorToInt(UnityEngine.Random.value * (float)100);
+		rNum = 0.01f * UnityEngine.Mathf.FloorToInt(UnityEngine.Random.value * 100f);
 		if (rNum <= pro[0])
 		{
 			currentEnemyID = 0;
@@ -466,7 +461,7 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 												// In adventure mode kind 8 is only allowed past
 												// pawnFa[4] and for at most three spawns per level.
 												// Otherwise it is replaced by kind 1.
-												if (playerCol.totalScore > pawnFa[4] && totalRedEnemy < (float)3)
+												if (playerCol.totalScore > pawnFa[4] && totalRedEnemy < 3)
 												{
 													currentEnemyID = 8;
 												}
@@ -498,50 +493,45 @@ public class enemyPawner : UnityEngine.MonoBehaviour
 		{
 			currentEnemyID = 0;
 		}
-		int a = currentEnemyID;
-		switch (a)
+		switch (currentEnemyID)
 		{
 			// For example, kind 1 adds 3 to both counters and kind 8 adds 20 score and no blue.
 			// Kinds 2 and 3 also add no blue.
 			case 0:
-				playerCol.currentBlueNumber = checked(playerCol.currentBlueNumber + 1);
-				playerCol.totalScore = checked(playerCol.totalScore + 1);
+				playerCol.currentBlueNumber = playerCol.currentBlueNumber + 1;
+				playerCol.totalScore = playerCol.totalScore + 1;
 				break;
 			case 1:
-				playerCol.currentBlueNumber = checked(playerCol.currentBlueNumber + 3);
-				playerCol.totalScore = checked(playerCol.totalScore + 3);
+				playerCol.currentBlueNumber = playerCol.currentBlueNumber + 3;
+				playerCol.totalScore = playerCol.totalScore + 3;
 				break;
 			case 2:
-				playerCol.totalScore = checked(playerCol.totalScore + 5);
+				playerCol.totalScore = playerCol.totalScore + 5;
 				break;
 			case 3:
-				playerCol.totalScore = checked(playerCol.totalScore + 5);
+				playerCol.totalScore = playerCol.totalScore + 5;
 				break;
 			case 4:
-				playerCol.currentBlueNumber = checked(playerCol.currentBlueNumber + 5);
-				playerCol.totalScore = checked(playerCol.totalScore + 5);
+				playerCol.currentBlueNumber = playerCol.currentBlueNumber + 5;
+				playerCol.totalScore = playerCol.totalScore + 5;
 				break;
 			case 5:
-				playerCol.currentBlueNumber = checked(playerCol.currentBlueNumber + 3);
-				playerCol.totalScore = checked(playerCol.totalScore + 8);
+				playerCol.currentBlueNumber = playerCol.currentBlueNumber + 3;
+				playerCol.totalScore = playerCol.totalScore + 8;
 				break;
 			case 6:
-				playerCol.currentBlueNumber = checked(playerCol.currentBlueNumber + 3);
-				playerCol.totalScore = checked(playerCol.totalScore + 8);
+				playerCol.currentBlueNumber = playerCol.currentBlueNumber + 3;
+				playerCol.totalScore = playerCol.totalScore + 8;
 				break;
 			case 7:
-				playerCol.currentBlueNumber = checked(playerCol.currentBlueNumber + 7);
-				playerCol.totalScore = checked(playerCol.totalScore + 7);
+				playerCol.currentBlueNumber = playerCol.currentBlueNumber + 7;
+				playerCol.totalScore = playerCol.totalScore + 7;
 				break;
 			case 8:
-				playerCol.totalScore = checked(playerCol.totalScore + 20);
-				totalRedEnemy = checked(totalRedEnemy + 1);
+				playerCol.totalScore = playerCol.totalScore + 20;
+				totalRedEnemy = totalRedEnemy + 1;
 				break;
 		}
 		lastEnemyID = currentEnemyID;
-	}
-
-	public virtual void Main()
-	{
 	}
 }
