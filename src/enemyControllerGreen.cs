@@ -130,7 +130,7 @@ public class enemyControllerGreen : MonoBehaviour {
 			Destroy(_rigidbody);
 			enemyIsDie=true;
 			Spawner.Destroy(headIconInstance);
-			Transform objt=Instantiate(dieParticleBlue,transform.position+new Vector3(0,1,0),transform.rotation)as Transform;
+			Instantiate(dieParticleBlue,transform.position+new Vector3(0,1,0),transform.rotation);
 		}
 		if(enemyIsDie)
 		{

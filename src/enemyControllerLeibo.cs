@@ -155,7 +155,7 @@ public class enemyControllerLeibo : MonoBehaviour {
 			playerCol.addScore(50);
 			enemyIsDie=true;
 			Spawner.Destroy(headIconInstance);
-			Transform objt=Instantiate(dieParticleBlue,transform.position+new Vector3(0,1,0),transform.rotation)as Transform;
+			Instantiate(dieParticleBlue,transform.position+new Vector3(0,1,0),transform.rotation);
 		}
 		//死亡状态的开头检测
 		//死亡检测部分要放在其他迭代函数的前边
