@@ -49,12 +49,12 @@ public class EZGUIControler : MonoBehaviour
    private int thisStarNum;
    public int thisWave;
    private bool isShowOnce = true;
-   private SecurityCode ReCode;
+   private SecurityCode securityCode;
    private String tempToRe = "0";
 
    public virtual void Start ()
    {
-      ReCode = new SecurityCode();
+      securityCode = new SecurityCode();
       playerCol = (PlayerCollision)GameObject.FindWithTag("Player").GetComponent(typeof(PlayerCollision));
       playerCon = (Control)GameObject.FindWithTag("Player").GetComponent(typeof(Control));
       scoreNumber.Text = "0";
@@ -475,19 +475,19 @@ public class EZGUIControler : MonoBehaviour
          }
          // Totals and records are written encrypted under fixed PlayerPrefs keys. The keys must
          // match the ones used when the values are loaded back, or saved progress is lost.
-         tempToRe = ReCode.Encrypt((MenuControl.playerTotalGold).ToString());
+         tempToRe = securityCode.Encrypt((MenuControl.playerTotalGold).ToString());
          PlayerPrefs.SetString("zjb",tempToRe);
-         tempToRe = ReCode.Encrypt(MenuControl.finalWave1.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.finalWave1.ToString());
          PlayerPrefs.SetString("zhyi",tempToRe);
-         tempToRe = ReCode.Encrypt(MenuControl.highestScore1.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.highestScore1.ToString());
          PlayerPrefs.SetString("zgyi",tempToRe);
-         tempToRe = ReCode.Encrypt(MenuControl.finalWave2.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.finalWave2.ToString());
          PlayerPrefs.SetString("zher",tempToRe);
-         tempToRe = ReCode.Encrypt(MenuControl.highestScore2.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.highestScore2.ToString());
          PlayerPrefs.SetString("zger",tempToRe);
-         tempToRe = ReCode.Encrypt(MenuControl.finalWave3.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.finalWave3.ToString());
          PlayerPrefs.SetString("zhsa",tempToRe);
-         tempToRe = ReCode.Encrypt(MenuControl.highestScore3.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.highestScore3.ToString());
          PlayerPrefs.SetString("zgsa",tempToRe);
       }
       Vector3 position = panelTr.position;
@@ -595,17 +595,17 @@ public class EZGUIControler : MonoBehaviour
          }
       }
 
-      tempToRe = ReCode.Encrypt(MenuControl.rankLevel1.ToString());
+      tempToRe = securityCode.Encrypt(MenuControl.rankLevel1.ToString());
       PlayerPrefs.SetString("cjyi",tempToRe);
-      tempToRe = ReCode.Encrypt(MenuControl.rankLevel2.ToString());
+      tempToRe = securityCode.Encrypt(MenuControl.rankLevel2.ToString());
       PlayerPrefs.SetString("cjer",tempToRe);
-      tempToRe = ReCode.Encrypt(MenuControl.rankLevel3.ToString());
+      tempToRe = securityCode.Encrypt(MenuControl.rankLevel3.ToString());
       PlayerPrefs.SetString("cjsa",tempToRe);
-      tempToRe = ReCode.Encrypt(MenuControl.currentMaxLevel.ToString());
+      tempToRe = securityCode.Encrypt(MenuControl.currentMaxLevel.ToString());
       PlayerPrefs.SetString("cjs",tempToRe);
-      tempToRe = ReCode.Encrypt(MenuControl.maxRankNum.ToString());
+      tempToRe = securityCode.Encrypt(MenuControl.maxRankNum.ToString());
       PlayerPrefs.SetString("zdg",tempToRe);
-      tempToRe = ReCode.Encrypt(MenuControl.playerTotalGold.ToString());
+      tempToRe = securityCode.Encrypt(MenuControl.playerTotalGold.ToString());
       PlayerPrefs.SetString("zjb",tempToRe);
    }
 
@@ -779,7 +779,7 @@ public class EZGUIControler : MonoBehaviour
          {
             MenuControl.currentBBID = 0;
          }
-         tempToRe = ReCode.Encrypt(MenuControl.currentBRNum.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.currentBRNum.ToString());
          PlayerPrefs.SetString("hlzd",tempToRe);
          break;
       case 2:
@@ -788,7 +788,7 @@ public class EZGUIControler : MonoBehaviour
          {
             MenuControl.currentBBID = 0;
          }
-         tempToRe = ReCode.Encrypt(MenuControl.currentFireNum.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.currentFireNum.ToString());
          PlayerPrefs.SetString("hyzd",tempToRe);
          break;
       case 3:
@@ -797,7 +797,7 @@ public class EZGUIControler : MonoBehaviour
          {
             MenuControl.currentBBID = 0;
          }
-         tempToRe = ReCode.Encrypt(MenuControl.currentWaveNum.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.currentWaveNum.ToString());
          PlayerPrefs.SetString("bgzd",tempToRe);
          break;
       case 4:
@@ -806,7 +806,7 @@ public class EZGUIControler : MonoBehaviour
          {
             MenuControl.currentBBID = 0;
          }
-         tempToRe = ReCode.Encrypt(MenuControl.currentGreenNum.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.currentGreenNum.ToString());
          PlayerPrefs.SetString("lszd",tempToRe);
          break;
       case 5:
@@ -815,13 +815,13 @@ public class EZGUIControler : MonoBehaviour
          {
             MenuControl.currentBBID = 0;
          }
-         tempToRe = ReCode.Encrypt(MenuControl.currentSandanNum.ToString());
+         tempToRe = securityCode.Encrypt(MenuControl.currentSandanNum.ToString());
          PlayerPrefs.SetString("sdzd",tempToRe);
          break;
       default:
          break;
       }
-      tempToRe = ReCode.Encrypt(MenuControl.currentBBID.ToString());
+      tempToRe = securityCode.Encrypt(MenuControl.currentBBID.ToString());
       PlayerPrefs.SetString("jbzd",tempToRe);
 
    }

@@ -87,7 +87,7 @@ public class MapSelect : MonoBehaviour
     private bool isDirectBG;
 
     string tempToRe = "0";
-    SecurityCode Recode;
+    SecurityCode securityCode;
 
     /// <summary>
     ///  Use this for initialization.
@@ -96,7 +96,7 @@ public class MapSelect : MonoBehaviour
     {
         MenuControl.isInitial = true;//initial only once in menucontrol
         
-        Recode = new SecurityCode();
+        securityCode = new SecurityCode();
 
         backTr = backGP.gameObject.GetComponent(typeof(Transform)) as Transform;
 
@@ -840,7 +840,7 @@ public class MapSelect : MonoBehaviour
                 tempPosition.x = tempX;
                 dialogTr.position = tempPosition;
 
-                tempToRe = Recode.Encrypt(MenuControl.MaxLifeNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.MaxLifeNum.ToString());
                 PlayerPrefs.SetString("sms", tempToRe);
             }
             else
@@ -864,7 +864,7 @@ public class MapSelect : MonoBehaviour
                 dialogTr.position = tempPosition;
                 newBulletID = 1;
 
-                tempToRe = Recode.Encrypt(MenuControl.currentBRNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentBRNum.ToString());
                 PlayerPrefs.SetString("hlzd", tempToRe);
 
             }
@@ -887,7 +887,7 @@ public class MapSelect : MonoBehaviour
                 dialogTr.position = tempPosition;
                 newBulletID = 1;
 
-                tempToRe = Recode.Encrypt(MenuControl.currentBRNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentBRNum.ToString());
                 PlayerPrefs.SetString("hlzd", tempToRe);
 
             }
@@ -910,7 +910,7 @@ public class MapSelect : MonoBehaviour
                 dialogTr.position = tempPosition;
                 newBulletID = 1;
 
-                tempToRe = Recode.Encrypt(MenuControl.currentBRNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentBRNum.ToString());
                 PlayerPrefs.SetString("hlzd", tempToRe);
 
             }
@@ -934,7 +934,7 @@ public class MapSelect : MonoBehaviour
                 tempPosition.x = tempX;
                 dialogTr.position = tempPosition;
                 newBulletID = 2;
-                tempToRe = Recode.Encrypt(MenuControl.currentFireNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentFireNum.ToString());
                 PlayerPrefs.SetString("hyzd", tempToRe);
 
             }
@@ -957,7 +957,7 @@ public class MapSelect : MonoBehaviour
                 tempPosition.x = tempX;
                 dialogTr.position = tempPosition;
                 newBulletID = 2;
-                tempToRe = Recode.Encrypt(MenuControl.currentFireNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentFireNum.ToString());
                 PlayerPrefs.SetString("hyzd", tempToRe);
 
             }
@@ -980,7 +980,7 @@ public class MapSelect : MonoBehaviour
                 dialogTr.position = tempPosition;
                 newBulletID = 2;
 
-                tempToRe = Recode.Encrypt(MenuControl.currentFireNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentFireNum.ToString());
                 PlayerPrefs.SetString("hyzd", tempToRe);
 
             }
@@ -1004,7 +1004,7 @@ public class MapSelect : MonoBehaviour
                 dialogTr.position = tempPosition;
                 newBulletID = 3;
 
-                tempToRe = Recode.Encrypt(MenuControl.currentWaveNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentWaveNum.ToString());
                 PlayerPrefs.SetString("bgzd", tempToRe);
 
             }
@@ -1028,7 +1028,7 @@ public class MapSelect : MonoBehaviour
                 dialogTr.position = tempPosition;
                 newBulletID = 3;
 
-                tempToRe = Recode.Encrypt(MenuControl.currentWaveNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentWaveNum.ToString());
                 PlayerPrefs.SetString("bgzd", tempToRe);
 
             }
@@ -1052,7 +1052,7 @@ public class MapSelect : MonoBehaviour
                 dialogTr.position = tempPosition;
                 newBulletID = 3;
 
-                tempToRe = Recode.Encrypt(MenuControl.currentWaveNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentWaveNum.ToString());
                 PlayerPrefs.SetString("bgzd", tempToRe);
 
             }
@@ -1075,7 +1075,7 @@ public class MapSelect : MonoBehaviour
                 tempPosition.x = tempX;
                 dialogTr.position = tempPosition;
                 newBulletID = 4;
-                tempToRe = Recode.Encrypt(MenuControl.currentGreenNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentGreenNum.ToString());
                 PlayerPrefs.SetString("lszd", tempToRe);
 
             }
@@ -1098,7 +1098,7 @@ public class MapSelect : MonoBehaviour
                 tempPosition.x = tempX;
                 dialogTr.position = tempPosition;
                 newBulletID = 4;
-                tempToRe = Recode.Encrypt(MenuControl.currentGreenNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentGreenNum.ToString());
                 PlayerPrefs.SetString("lszd", tempToRe);
 
             }
@@ -1121,7 +1121,7 @@ public class MapSelect : MonoBehaviour
                 tempPosition.x = tempX;
                 dialogTr.position = tempPosition;
                 newBulletID = 4;
-                tempToRe = Recode.Encrypt(MenuControl.currentGreenNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentGreenNum.ToString());
                 PlayerPrefs.SetString("lszd", tempToRe);
 
             }
@@ -1144,7 +1144,7 @@ public class MapSelect : MonoBehaviour
                 tempPosition.x = tempX;
                 dialogTr.position = tempPosition;
                 newBulletID = 5;
-                tempToRe = Recode.Encrypt(MenuControl.currentSandanNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentSandanNum.ToString());
                 PlayerPrefs.SetString("sdzd", tempToRe);
 
             }
@@ -1167,7 +1167,7 @@ public class MapSelect : MonoBehaviour
                 tempPosition.x = tempX;
                 dialogTr.position = tempPosition;
                 newBulletID = 5;
-                tempToRe = Recode.Encrypt(MenuControl.currentSandanNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentSandanNum.ToString());
                 PlayerPrefs.SetString("sdzd", tempToRe);
 
             }
@@ -1189,7 +1189,7 @@ public class MapSelect : MonoBehaviour
                 tempPosition.x = tempX;
                 dialogTr.position = tempPosition;
                 newBulletID = 5;
-                tempToRe = Recode.Encrypt(MenuControl.currentSandanNum.ToString());
+                tempToRe = securityCode.Encrypt(MenuControl.currentSandanNum.ToString());
                 PlayerPrefs.SetString("sdzd", tempToRe);
 
             }
@@ -1199,7 +1199,7 @@ public class MapSelect : MonoBehaviour
             }
         }
 
-        tempToRe = Recode.Encrypt(MenuControl.playerTotalGold.ToString());
+        tempToRe = securityCode.Encrypt(MenuControl.playerTotalGold.ToString());
         PlayerPrefs.SetString("zjb", tempToRe);
 
         freshData();
@@ -1272,7 +1272,7 @@ public class MapSelect : MonoBehaviour
             if (MenuControl.isPPYinitFirst == 0)
             {
                 MenuControl.isPPYinitFirst = 1;
-                tempToRe = Recode.Encrypt("1");
+                tempToRe = securityCode.Encrypt("1");
                 PlayerPrefs.SetString("mgc", tempToRe);
 
                 PPYSocial.isPPYinit = true;
@@ -1294,7 +1294,7 @@ public class MapSelect : MonoBehaviour
         {
             MenuControl.playerTotalGold += 1000;
             audio.Play();
-            tempToRe = Recode.Encrypt(MenuControl.playerTotalGold.ToString());
+            tempToRe = securityCode.Encrypt(MenuControl.playerTotalGold.ToString());
             PlayerPrefs.SetString("zjb", tempToRe);
             freshData();
         }
@@ -1462,7 +1462,7 @@ public class MapSelect : MonoBehaviour
             if (MenuControl.isPPYinitFirst == 0)
             {
                 MenuControl.isPPYinitFirst = 1;
-                tempToRe = Recode.Encrypt("1");
+                tempToRe = securityCode.Encrypt("1");
                 PlayerPrefs.SetString("mgc", tempToRe);
 
                 PPYSocial.isPPYinit = true;
@@ -1491,11 +1491,11 @@ public class MapSelect : MonoBehaviour
 
             Application.OpenURL("market://details?id=com.example.app");
             MenuControl.ShowRateGameNum += 1234;
-            tempToRe = Recode.Encrypt(MenuControl.ShowRateGameNum.ToString());
+            tempToRe = securityCode.Encrypt(MenuControl.ShowRateGameNum.ToString());
             PlayerPrefs.SetString("pfz", tempToRe);
 
             MenuControl.playerTotalGold += 1000;
-            tempToRe = Recode.Encrypt(MenuControl.playerTotalGold.ToString());
+            tempToRe = securityCode.Encrypt(MenuControl.playerTotalGold.ToString());
             PlayerPrefs.SetString("zjb", tempToRe);
             freshData();
         }

@@ -37,87 +37,87 @@ public class MenuControl: MonoBehaviour
 	public static int rankLevel2=1555555555;
 	public static int rankLevel3=1555555555;
 	public static int isPPYinitFirst=0;
-	SecurityCode Decode;
+	SecurityCode securityCode;
 
 	public void Start(){
 		
-		Decode= new SecurityCode();
+		securityCode= new SecurityCode();
 		// Static fields outlive this component, so once isInitial is set a reloaded menu keeps the
-		// in-memory values instead of rereading settings. Decode is still created first because
+		// in-memory values instead of rereading settings. securityCode is still created first because
 		// Openopen needs it on every load.
 		if(isInitial==true)return;
 		// Each stored value is decrypted and parsed; "N/A" from Decrypt means no value is stored,
 		// and the default string is used instead. Any other text that isn't an integer makes
 		// int.Parse throw and stops the rest of the load.
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("jbzd"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("jbzd"));
 		if(tempStr=="N/A")tempStr="0";
 		currentBBID=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("hlzd"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("hlzd"));
 		if(tempStr=="N/A")tempStr="0";
 		currentBRNum=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("hyzd"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("hyzd"));
 		if(tempStr=="N/A")tempStr="0";
 		currentFireNum=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("bgzd"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("bgzd"));
 		if(tempStr=="N/A")tempStr="0";
 		currentWaveNum=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("lszd"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("lszd"));
 		if(tempStr=="N/A")tempStr="0";
 		currentGreenNum=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("sdzd"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("sdzd"));
 		if(tempStr=="N/A")tempStr="0";
 		currentSandanNum=int.Parse(tempStr);
 		
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("sms"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("sms"));
 		if(tempStr=="N/A")tempStr="3";
 		MaxLifeNum=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("zjb"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("zjb"));
 		if(tempStr=="N/A")tempStr="100";
 		playerTotalGold=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("cjs"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("cjs"));
 		if(tempStr=="N/A")tempStr="1";
 		currentMaxLevel=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("zdg"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("zdg"));
 		if(tempStr=="N/A")tempStr="1";
 		maxRankNum=int.Parse(tempStr);		
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("pfz"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("pfz"));
 		if(tempStr=="N/A")tempStr="0";
 		ShowRateGameNum=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("mgc"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("mgc"));
 		// Only this key is written back when missing, so a stored "0" exists before Openopen later
 		// overwrites it with "1".
 		if(tempStr=="N/A"){
 			tempStr="0";
-			PlayerPrefs.SetString("mgc",Decode.Encrypt("0"));
+			PlayerPrefs.SetString("mgc",securityCode.Encrypt("0"));
 		}
 		isPPYinitFirst=int.Parse(tempStr);
 
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("cjyi"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("cjyi"));
 		if(tempStr=="N/A")tempStr="1555555550";
 		rankLevel1=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("cjer"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("cjer"));
 		if(tempStr=="N/A")tempStr="1555555555";
 		rankLevel2=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("cjsa"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("cjsa"));
 		if(tempStr=="N/A")tempStr="1555555555";
 		rankLevel3=int.Parse(tempStr);
 		
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("zhyi"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("zhyi"));
 		if(tempStr=="N/A")tempStr="0";
 		finalWave1=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("zgyi"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("zgyi"));
 		if(tempStr=="N/A")tempStr="0";
 		highestScore1=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("zher"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("zher"));
 		if(tempStr=="N/A")tempStr="0";
 		finalWave2=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("zger"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("zger"));
 		if(tempStr=="N/A")tempStr="0";
 		highestScore2=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("zhsa"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("zhsa"));
 		if(tempStr=="N/A")tempStr="0";
 		finalWave3=int.Parse(tempStr);
-		tempStr=Decode.Decrypt(PlayerPrefs.GetString("zgsa"));
+		tempStr=securityCode.Decrypt(PlayerPrefs.GetString("zgsa"));
 		if(tempStr=="N/A")tempStr="0";
 		highestScore3=int.Parse(tempStr);
 
@@ -226,7 +226,7 @@ public class MenuControl: MonoBehaviour
 			// Start.
 			if(isPPYinitFirst==0){//第一次联网
 				isPPYinitFirst=1;
-				tempStr=Decode.Encrypt("1");
+				tempStr=securityCode.Encrypt("1");
 				PlayerPrefs.SetString("mgc",tempStr);
 				PPYSocial.isPPYinit=true;
 				PPY.Init();

@@ -10,7 +10,7 @@ public class enemyController : MonoBehaviour
 {
     private Animation animationTarget;
     private Rigidbody _rigidbody;
-    private CapsuleCollider _boxcollider;
+    private CapsuleCollider _capsulecollider;
     private Transform _transform;
     private bool enemyIsDie = false;
     private PlayerCollision playerCol;
@@ -55,7 +55,7 @@ public class enemyController : MonoBehaviour
         mainCamera = (Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera));
         GuiCamera = (Camera)GameObject.FindWithTag("GUICamera").GetComponent(typeof(Camera));  
         _rigidbody = (Rigidbody)gameObject.GetComponent(typeof(Rigidbody));
-        _boxcollider = (CapsuleCollider)gameObject.GetComponent(typeof(CapsuleCollider));
+        _capsulecollider = (CapsuleCollider)gameObject.GetComponent(typeof(CapsuleCollider));
         _transform = (Transform)gameObject.GetComponent(typeof(Transform));
         enemySPosition = mainCamera.WorldToScreenPoint(_transform.position);
         sqrScreenDistance = new Vector2(enemySPosition.x - (mainCamera.pixelWidth / 2),
@@ -86,7 +86,7 @@ public class enemyController : MonoBehaviour
         else if (hit.gameObject.tag == "tankBox")
             playerHarm();
         else if (hit.gameObject.tag == "limit")
-            Physics.IgnoreCollision(hit.gameObject.collider, _boxcollider);
+            Physics.IgnoreCollision(hit.gameObject.collider, _capsulecollider);
         else if (hit.gameObject.tag == "bullet")
         {
             // A bullet without a SimpleBullet component is treated as a shell and takes the fixed

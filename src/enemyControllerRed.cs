@@ -23,7 +23,7 @@ public class enemyControllerRed : MonoBehaviour {
 	private float enemySpeed;
 	private bool runswitch=true;
 	private float moveSpeed;
-	float tt=0;	// wait one second to play run animation
+	float fireStartTime=0;	// wait one second to play run animation
 	public Transform fireBall;
 	public Transform fireBallPoint;
 	public Transform redHitParticle;
@@ -228,8 +228,8 @@ public class enemyControllerRed : MonoBehaviour {
 
 		// 播放run动画
 		if (runswitch)
-			tt=Time.timeSinceLevelLoad;
- 		if(Time.timeSinceLevelLoad>tt+1)
+			fireStartTime=Time.timeSinceLevelLoad;
+ 		if(Time.timeSinceLevelLoad>fireStartTime+1)
 			runswitch=true;
 		
 		// 图标跟踪敌人
