@@ -98,4 +98,29 @@ public class MenuTests : Game
         Assert.True(head.localScale.x > 1);
         Assert.Matches(@"ms 30\.\d\dFPS", GameObject.Find("FPS Display").guiText.text);
     }
+
+    [Fact]
+    public void MenuLoadsWhatTheShopAndLevelsSavedAndDefaultsTheRest()
+    {
+        MenuControl.playerTotalGold = 1000;
+        Run("send MenuControl ClickShop", "send /Shop/List/item0 Tap", "send MapSelect YesBUY");
+        MenuControl.currentBBID = 1;
+        MenuControl.currentBRNum = 3;
+        Run("send MapSelect TapRank1");
+        Get<EZGUIControler>("/PanelController/EZguiController").FreshBasicBullet();
+        PlayerPrefs.SetString("pfz", "not made by SecurityCode");
+
+        MenuControl.isInitial = false;
+        MenuControl.MaxLifeNum = MenuControl.playerTotalGold = MenuControl.currentBBID = MenuControl.currentBRNum = MenuControl.ShowRateGameNum = 99;
+        MenuControl.rankLevel1 = 0;
+        Host.Load("menu");
+        Host.Frame();
+
+        Assert.Equal(4, MenuControl.MaxLifeNum);
+        Assert.Equal(700, MenuControl.playerTotalGold);
+        Assert.Equal(1, MenuControl.currentBBID);
+        Assert.Equal(2, MenuControl.currentBRNum);
+        Assert.Equal(0, MenuControl.ShowRateGameNum);
+        Assert.Equal(1555555550, MenuControl.rankLevel1);
+    }
 }
